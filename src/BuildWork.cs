@@ -37,9 +37,9 @@ public class BuildWork
             int num_sum = int.Parse(arr2[1]);
             int num_revision = num_sum - mileStone;
             int num_minor = 2;
-            int num_major = num_sum;
-            // Example: a sum of 5000 gives "1.2.5000". The minor part is fixed at 2 and the last
-            // part is the whole sum.
+            int num_major = num_revision;
+            // Example: a sum of 4643 gives "1.2.16". The minor part is fixed at 2 and the last
+            // part is the sum less mileStone.
             string ver = (mainVer).ToString() + "." + num_minor.ToString() + "." + num_major.ToString();
             UnityEngine.Debug.Log("version => " + ver.ToString());
             

@@ -156,7 +156,7 @@ public class CSVFileHelper
 
             // Class and ring names are checked on every type, independent of the name and detail
             // lists above.
-            field = typeof(T).GetField("actorClass");
+            field = typeof(T).GetField(isCh ? "actorClass" : "actorClassEn");
             if (field != null)
             {
                 detail = (string)field.GetValue(data);
@@ -173,7 +173,7 @@ public class CSVFileHelper
                 }
             }
 
-            field = typeof(T).GetField("ringName");
+            field = typeof(T).GetField(isCh ? "ringName" : "ringNameEn");
             if (field != null)
             {
                 detail = (string)field.GetValue(data);

@@ -58,7 +58,7 @@ public class DevelopmentInfo : Singleton2Mono<DevelopmentInfo>
                 appendInfo = " For Sonkwo";
                 break;
             case BuildType.eGameConnection:
-                appendInfo = "For Game-Connection";
+                appendInfo = " For Game-Connection";
                 break;
         }
 
