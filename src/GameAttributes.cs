@@ -97,22 +97,23 @@ public class EquipBaseAttribute : EquipAttribute
     }
 }
 
-/// <summary>
-/// An affix fits equipment of at least its quality at levels from minLvl to maxLvl.
-/// </summary>
-public class EquipPrefixAttribute : AffixRow<EquipPrefixAttribute>
+public class EquipAffixRow<T> : AffixRow<T> where T : new()
 {
     public int minLvl;
     public int maxLvl;
     public EquipQuality quality;
+
+    /// <summary>
+    /// An affix fits equipment of at least its quality at levels from minLvl to maxLvl.
+    /// </summary>
+    public bool Fits(int level, EquipAttribute equip)
+    {
+        return minLvl <= level && level <= maxLvl && quality <= equip.quality;
+    }
 }
 
-public class EquipSuffixAttribute : AffixRow<EquipSuffixAttribute>
-{
-    public int minLvl;
-    public int maxLvl;
-    public EquipQuality quality;
-}
+public class EquipPrefixAttribute : EquipAffixRow<EquipPrefixAttribute> { }
+public class EquipSuffixAttribute : EquipAffixRow<EquipSuffixAttribute> { }
 
 public class MonsterAffixTemplete : AffixRow<MonsterAffixTemplete> { }
 public class EliteMonsterAffixTemplete : AffixRow<EliteMonsterAffixTemplete> { }
