@@ -23,9 +23,12 @@ public class BuildWork
         p.StartInfo.RedirectStandardError = true;       
         p.StartInfo.CreateNoWindow = false; 
         p.Start();                                       
+        p.BeginOutputReadLine();
+        p.BeginErrorReadLine();
         p.WaitForExit();                                        
         // Anything other than a zero exit code leaves buildVer unchanged and writes no build info.
         string strRst = p.ExitCode.ToString();   
+        p.Close();
         UnityEngine.Debug.Log("exit code => " + strRst);
         if (strRst == "0")
         {
@@ -33,6 +36,7 @@ public class BuildWork
             // hold "label:number"; the part after the first colon is parsed as an int.
             StreamReader sr = System.IO.File.OpenText("sum.txt");
             string tmp = sr.ReadToEnd();
+            sr.Close();
             string[] arr2 = tmp.Split(':');
             int num_sum = int.Parse(arr2[1]);
             int num_revision = num_sum - mileStone;

@@ -27,7 +27,7 @@ public class CSVFileHelper
 
         BetterList<string> line = reader.ReadCSVEx();
         // The first row must have at least two columns, or the whole file is rejected.
-        if (line.size < 2)
+        if (line == null || line.size < 2)
         {
             throw new Exception(
                 "csv format error => " + filePath);
@@ -105,7 +105,7 @@ public class CSVFileHelper
                     {
                         // Example: table "ff_buff", id 3, name Fire gives the line
                         // ff_buff_name_3,"Fire".
-                        line = tableName + "_name_" + id + ",\"" + name + "\"";
+                        line = tableName + "_name_" + id + ",\"" + name.Replace("\"", "\"\"") + "\"";
                         sr.WriteLine(line);
                         if(isCh)
                         {
@@ -141,7 +141,7 @@ public class CSVFileHelper
                     detail = (string)field.GetValue(data);
                     if (detail != null && detail.Length > 0)
                     {
-                        line = tableName + "_detail_" + id + ",\"" + detail + "\"";                        
+                        line = tableName + "_detail_" + id + ",\"" + detail.Replace("\"", "\"\"") + "\"";                        
                         sr.WriteLine(line);
 
                         if (isCh)
@@ -162,7 +162,7 @@ public class CSVFileHelper
                 detail = (string)field.GetValue(data);
                 if (detail != null && detail.Length > 0)
                 {
-                    line = tableName + "_class_" + id + ",\"" + detail + "\"";
+                    line = tableName + "_class_" + id + ",\"" + detail.Replace("\"", "\"\"") + "\"";
                     sr.WriteLine(line);
 
                     if (isCh)
@@ -179,7 +179,7 @@ public class CSVFileHelper
                 detail = (string)field.GetValue(data);
                 if (detail != null && detail.Length > 0)
                 {
-                    line = tableName + "_ring_name_" + id + ",\"" + detail + "\"";
+                    line = tableName + "_ring_name_" + id + ",\"" + detail.Replace("\"", "\"\"") + "\"";
                     sr.WriteLine(line);
 
                     if (isCh)
@@ -193,12 +193,12 @@ public class CSVFileHelper
     }
 
     /// <summary>
-    /// The target file must already exist, since it is opened with FileMode.Open.
+    /// The target file must already exist, since it is opened with FileMode.Truncate, which empties it.
     /// </summary>
     public static void SaveLanguage(string filePath, bool isCh)
 	{
 
-        FileStream fs = new FileStream(filePath, FileMode.Open, FileAccess.Write);
+        FileStream fs = new FileStream(filePath, FileMode.Truncate, FileAccess.Write);
         StreamWriter sr = new StreamWriter(fs , Encoding.UTF8);
 
         // The whole export runs in one transaction, so the row updates made during the Chinese

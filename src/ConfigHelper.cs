@@ -17,7 +17,7 @@ public class ConfigHelper
             ByteReader reader = new ByteReader(text);
 
             BetterList<string> line = reader.ReadCSV();
-            if (line.size < 2)
+            if (line == null || line.size < 2)
             {
                 throw new Exception(
                     "csv format error => " + filePath);

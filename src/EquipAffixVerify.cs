@@ -34,20 +34,20 @@ public class EquipAffixVerify
 
     protected static void VerifyMagic()
     {
-        workCount++;
+        Interlocked.Increment(ref workCount);
         // Magic quality needs at least one prefix and one suffix at each level.
         EquipAffixInfo data = GetBadList(1, 1, EquipQuality.eMagic);
         Save(xmlDirPath + "/VerifyMagic_" + System.DateTime.Now.ToString("yyyyMMddHHmmss") + ".xml", data);
-        workCount--;
+        Interlocked.Decrement(ref workCount);
     }
 
     protected static void VerifyRare()
     {
-        workCount++;
+        Interlocked.Increment(ref workCount);
         // Rare quality needs at least two prefixes and two suffixes.
         EquipAffixInfo data = GetBadList(2, 2, EquipQuality.eRare);
         Save(xmlDirPath + "/VerifyRare_" + System.DateTime.Now.ToString("yyyyMMddHHmmss") + ".xml", data);
-        workCount--;
+        Interlocked.Decrement(ref workCount);
     }
 
     protected static void Save(string path, EquipAffixInfo data)

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using Mono.Data.Sqlite;
 using UnityEngine;
 using Xunit;
@@ -25,6 +26,10 @@ public class DatabaseJobTests
         Assert.Contains("ff_hero_class_1,\"Warrior\"", en);
         Assert.Contains("ff_boss_ring_name_1,\"Ring of Frost\"", en);
         Assert.Equal("狂怒", Env.Query("SELECT name FROM BuffInfoAttribute WHERE id=1"));
+        string longer = Path.GetTempFileName();
+        File.WriteAllLines(longer, en.Concat(new[] { "old tail" }));
+        CSVFileHelper.SaveLanguage(longer, false);
+        Assert.Equal(en, File.ReadAllLines(longer));
 
         string[] ch = SaveLanguage(true);
         Assert.Equal(en.Length, ch.Length);
@@ -61,8 +66,8 @@ public class DatabaseJobTests
         Assert.Equal(version, Env.Query("SELECT buildVer FROM BuildInfoAttribute"));
         Assert.Equal(DateTime.Now.ToString("MM/dd/yyyy"), Env.Query("SELECT buildTime FROM BuildInfoAttribute"));
 
-        File.WriteAllText(Application.dataPath + "/BuildWork/build.sh", "echo sum:4643 > sum.txt");
-        BuildWork.VersiontWork();
+        File.WriteAllText(Application.dataPath + "/BuildWork/build.sh", "yes | head -c 200000; yes | head -c 200000 >&2; echo sum:4643 > sum.txt");
+        Assert.True(Task.Run(() => BuildWork.VersiontWork()).Wait(30000));
         Assert.Equal("1.2.16", BuildWork.buildVer);
 
         File.WriteAllText(Application.dataPath + "/BuildWork/build.sh", "exit 3");
