@@ -35,17 +35,16 @@ public class BuildWork
             // Relative path, so sum.txt is looked up in the process working directory. It must
             // hold "label:number"; the part after the first colon is parsed as an int.
             StreamReader sr = System.IO.File.OpenText("sum.txt");
-            string tmp = sr.ReadToEnd();
+            string sumText = sr.ReadToEnd();
             sr.Close();
-            string[] arr2 = tmp.Split(':');
-            int num_sum = int.Parse(arr2[1]);
+            string[] sumParts = sumText.Split(':');
+            int num_sum = int.Parse(sumParts[1]);
             int num_revision = num_sum - mileStone;
             int num_minor = 2;
-            int num_major = num_revision;
             // Example: a sum of 4643 gives "1.2.16". The minor part is fixed at 2 and the last
             // part is the sum less mileStone.
-            string ver = (mainVer).ToString() + "." + num_minor.ToString() + "." + num_major.ToString();
-            UnityEngine.Debug.Log("version => " + ver.ToString());
+            string ver = mainVer.ToString() + "." + num_minor.ToString() + "." + num_revision.ToString();
+            UnityEngine.Debug.Log("version => " + ver);
             
             buildVer = ver;
             
