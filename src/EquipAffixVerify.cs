@@ -24,11 +24,11 @@ public class EquipAffixVerify
             return;
         }
 
-        Thread t = new Thread(VerifyMagic);
-        t.Start();
+        Thread magicThread = new Thread(VerifyMagic);
+        magicThread.Start();
 
-        Thread t1 = new Thread(VerifyRare);
-        t1.Start();
+        Thread rareThread = new Thread(VerifyRare);
+        rareThread.Start();
 
     }
 
@@ -126,8 +126,7 @@ public class EquipAffixVerify
                 }
                 else
                 {
-                    string str = string.Format("equip affix valid: equip name => {0}, equip id => {1}, equip quality => {2}, equip affix level => {3}", check.name, check.id, quality.ToString(), j);
-                    UnityEngine.Debug.Log(str);
+                    UnityEngine.Debug.Log(string.Format("equip affix valid: equip name => {0}, equip id => {1}, equip quality => {2}, equip affix level => {3}", check.name, check.id, quality.ToString(), j));
                 }
 
             }
