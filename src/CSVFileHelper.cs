@@ -48,7 +48,7 @@ public class CSVFileHelper
     /// Writes one CSV line per translatable text of each row, found by reflection on public field
     /// names. Rows of types without a public int field "id" are skipped.
     /// </summary>
-    protected static void WriteTable<T>(List<T> list, string tableName, StreamWriter sr, bool isCh)
+    protected static void WriteTable<T>(List<T> list, string tableName, StreamWriter sw, bool isCh)
     {
         // An empty or invalid list writes nothing.
         if (!list.IsListValid())
@@ -106,7 +106,7 @@ public class CSVFileHelper
                         // Example: table "ff_buff", id 3, name Fire gives the line
                         // ff_buff_name_3,"Fire".
                         line = tableName + "_name_" + id + ",\"" + name.Replace("\"", "\"\"") + "\"";
-                        sr.WriteLine(line);
+                        sw.WriteLine(line);
                         if(isCh)
                         {
                             // In the Chinese export the text in the row is replaced by its key and
@@ -142,7 +142,7 @@ public class CSVFileHelper
                     if (detail != null && detail.Length > 0)
                     {
                         line = tableName + "_detail_" + id + ",\"" + detail.Replace("\"", "\"\"") + "\"";                        
-                        sr.WriteLine(line);
+                        sw.WriteLine(line);
 
                         if (isCh)
                         {
@@ -163,7 +163,7 @@ public class CSVFileHelper
                 if (detail != null && detail.Length > 0)
                 {
                     line = tableName + "_class_" + id + ",\"" + detail.Replace("\"", "\"\"") + "\"";
-                    sr.WriteLine(line);
+                    sw.WriteLine(line);
 
                     if (isCh)
                     {
@@ -180,7 +180,7 @@ public class CSVFileHelper
                 if (detail != null && detail.Length > 0)
                 {
                     line = tableName + "_ring_name_" + id + ",\"" + detail.Replace("\"", "\"\"") + "\"";
-                    sr.WriteLine(line);
+                    sw.WriteLine(line);
 
                     if (isCh)
                     {
@@ -199,7 +199,7 @@ public class CSVFileHelper
 	{
 
         FileStream fs = new FileStream(filePath, FileMode.Truncate, FileAccess.Write);
-        StreamWriter sr = new StreamWriter(fs , Encoding.UTF8);
+        StreamWriter sw = new StreamWriter(fs , Encoding.UTF8);
 
         // The whole export runs in one transaction, so the row updates made during the Chinese
         // export are committed together.
@@ -207,88 +207,88 @@ public class CSVFileHelper
 
         List<BuffInfoAttribute> buff = DbObjectBase<BuffInfoAttribute>.GetAllDataFromDb(false);
         // Tables are written in this order, which fixes the order of lines in the output file.
-        WriteTable<BuffInfoAttribute>(buff, "ff_buff", sr, isCh);
+        WriteTable<BuffInfoAttribute>(buff, "ff_buff", sw, isCh);
 
         List<DebuffInfoAttribute> debuff = DbObjectBase<DebuffInfoAttribute>.GetAllDataFromDb(false);
-        WriteTable<DebuffInfoAttribute>(debuff, "ff_debuff", sr, isCh);
+        WriteTable<DebuffInfoAttribute>(debuff, "ff_debuff", sw, isCh);
 
         List<CarryOverAttribute> carryOver = DbObjectBase<CarryOverAttribute>.GetAllDataFromDb(false);
-        WriteTable<CarryOverAttribute>(carryOver, "ff_carry_over", sr, isCh);
+        WriteTable<CarryOverAttribute>(carryOver, "ff_carry_over", sw, isCh);
 
         List<EquipBaseAttribute> equip = DbObjectBase<EquipBaseAttribute>.GetAllDataFromDb(false);
-        WriteTable<EquipBaseAttribute>(equip, "ff_equip", sr, isCh);
+        WriteTable<EquipBaseAttribute>(equip, "ff_equip", sw, isCh);
 
         List<EquipPrefixAttribute> equipPrefix = DbObjectBase<EquipPrefixAttribute>.GetAllDataFromDb(false);
-        WriteTable<EquipPrefixAttribute>(equipPrefix, "ff_equip_prefix", sr, isCh);
+        WriteTable<EquipPrefixAttribute>(equipPrefix, "ff_equip_prefix", sw, isCh);
 
         List<EquipSuffixAttribute> equipSuffix = DbObjectBase<EquipSuffixAttribute>.GetAllDataFromDb(false);
-        WriteTable<EquipSuffixAttribute>(equipSuffix, "ff_equip_suffix", sr, isCh);
+        WriteTable<EquipSuffixAttribute>(equipSuffix, "ff_equip_suffix", sw, isCh);
 
         List<RareEquipNameAttribute> rareEquipName = DbObjectBase<RareEquipNameAttribute>.GetAllDataFromDb(false);
-        WriteTable<RareEquipNameAttribute>(rareEquipName, "ff_rare_name", sr, isCh);
+        WriteTable<RareEquipNameAttribute>(rareEquipName, "ff_rare_name", sw, isCh);
 
         List<RareEquipPrefixNameAttribute> rareEquipPrefix = DbObjectBase<RareEquipPrefixNameAttribute>.GetAllDataFromDb(false);
-        WriteTable<RareEquipPrefixNameAttribute>(rareEquipPrefix, "ff_rare_prefix_name", sr, isCh);
+        WriteTable<RareEquipPrefixNameAttribute>(rareEquipPrefix, "ff_rare_prefix_name", sw, isCh);
 
         List<GodBuffAttribute> godBuff = DbObjectBase<GodBuffAttribute>.GetAllDataFromDb(false);
-        WriteTable<GodBuffAttribute>(godBuff, "ff_god_buff", sr, isCh);
+        WriteTable<GodBuffAttribute>(godBuff, "ff_god_buff", sw, isCh);
 
         List<GodDebuffAttribute> godDebuff = DbObjectBase<GodDebuffAttribute>.GetAllDataFromDb(false);
-        WriteTable<GodDebuffAttribute>(godDebuff, "ff_god_debuff", sr, isCh);
+        WriteTable<GodDebuffAttribute>(godDebuff, "ff_god_debuff", sw, isCh);
 
         List<GodDebuffOutAttribute> godDebuffOut = DbObjectBase<GodDebuffOutAttribute>.GetAllDataFromDb(false);
-        WriteTable<GodDebuffOutAttribute>(godDebuffOut, "ff_god_debuff_out", sr, isCh);
+        WriteTable<GodDebuffOutAttribute>(godDebuffOut, "ff_god_debuff_out", sw, isCh);
 
         List<GodAttribute> godAttr = DbObjectBase<GodAttribute>.GetAllDataFromDb(false);
-        WriteTable<GodAttribute>(godAttr, "ff_god", sr, isCh);
+        WriteTable<GodAttribute>(godAttr, "ff_god", sw, isCh);
 
         List<HeroAttrClone> hero = DbObjectBase<HeroAttrClone>.GetAllDataFromDb(false);
-        WriteTable<HeroAttrClone>(hero, "ff_hero", sr, isCh);
+        WriteTable<HeroAttrClone>(hero, "ff_hero", sw, isCh);
 
         List<PassiveSkillTempleteAttribute> heroPassiveSkill = DbObjectBase<PassiveSkillTempleteAttribute>.GetAllDataFromDb(false);
-        WriteTable<PassiveSkillTempleteAttribute>(heroPassiveSkill, "ff_hero_passive", sr, isCh);
+        WriteTable<PassiveSkillTempleteAttribute>(heroPassiveSkill, "ff_hero_passive", sw, isCh);
 
         List<HeroSkillTemplete> heroSkillInfo = DbObjectBase<HeroSkillTemplete>.GetAllDataFromDb(false);
-        WriteTable<HeroSkillTemplete>(heroSkillInfo, "ff_hero_skill", sr, isCh);
+        WriteTable<HeroSkillTemplete>(heroSkillInfo, "ff_hero_skill", sw, isCh);
 
         List<AuxiliaryAttribute> auxiliary = DbObjectBase<AuxiliaryAttribute>.GetAllDataFromDb(false);
-        WriteTable<AuxiliaryAttribute>(auxiliary, "ff_auxiliary", sr, isCh);
+        WriteTable<AuxiliaryAttribute>(auxiliary, "ff_auxiliary", sw, isCh);
 
         List<HintAttribute> hint = DbObjectBase<HintAttribute>.GetAllDataFromDb(false);
-        WriteTable<HintAttribute>(hint, "ff_hint", sr, isCh);
+        WriteTable<HintAttribute>(hint, "ff_hint", sw, isCh);
 
         List<TerrainAttribute> terrain = DbObjectBase<TerrainAttribute>.GetAllDataFromDb(false);
-        WriteTable<TerrainAttribute>(terrain, "ff_terrain", sr, isCh);
+        WriteTable<TerrainAttribute>(terrain, "ff_terrain", sw, isCh);
 
         List<TrapAttribute> trap = DbObjectBase<TrapAttribute>.GetAllDataFromDb(false);
-        WriteTable<TrapAttribute>(trap, "ff_trap", sr, isCh);
+        WriteTable<TrapAttribute>(trap, "ff_trap", sw, isCh);
 
         List<MonsterAffixTemplete> monsterAffix = DbObjectBase<MonsterAffixTemplete>.GetAllDataFromDb(false);
-        WriteTable<MonsterAffixTemplete>(monsterAffix, "ff_monster_affix", sr, isCh);
+        WriteTable<MonsterAffixTemplete>(monsterAffix, "ff_monster_affix", sw, isCh);
 
         List<BossMonsterAttrClone> boss = DbObjectBase<BossMonsterAttrClone>.GetAllDataFromDb(false);
-        WriteTable<BossMonsterAttrClone>(boss, "ff_boss", sr, isCh);
+        WriteTable<BossMonsterAttrClone>(boss, "ff_boss", sw, isCh);
 
         List<EliteMonsterAffixTemplete> eliteMonsterAffix = DbObjectBase<EliteMonsterAffixTemplete>.GetAllDataFromDb(false);
-        WriteTable<EliteMonsterAffixTemplete>(eliteMonsterAffix, "ff_elite_affix", sr, isCh);
+        WriteTable<EliteMonsterAffixTemplete>(eliteMonsterAffix, "ff_elite_affix", sw, isCh);
 
         List<EliteMonsterAttrClone> elite = DbObjectBase<EliteMonsterAttrClone>.GetAllDataFromDb(false);
-        WriteTable<EliteMonsterAttrClone>(elite, "ff_eliete_monster", sr, isCh);
+        WriteTable<EliteMonsterAttrClone>(elite, "ff_eliete_monster", sw, isCh);
 
         List<MonsterAttrClone> monster = DbObjectBase<MonsterAttrClone>.GetAllDataFromDb(false);
-        WriteTable<MonsterAttrClone>(monster, "ff_monster", sr, isCh);
+        WriteTable<MonsterAttrClone>(monster, "ff_monster", sw, isCh);
 
         List<NpcAttribute> npc = DbObjectBase<NpcAttribute>.GetAllDataFromDb(false);
-        WriteTable<NpcAttribute>(npc, "ff_npc", sr, isCh);
+        WriteTable<NpcAttribute>(npc, "ff_npc", sw, isCh);
 
         List<PropAttribute> prop = DbObjectBase<PropAttribute>.GetAllDataFromDb(false);
-        WriteTable<PropAttribute>(prop, "ff_prop", sr, isCh);
+        WriteTable<PropAttribute>(prop, "ff_prop", sw, isCh);
 
         List<SpecialSceneAttribute> specialScene = DbObjectBase<SpecialSceneAttribute>.GetAllDataFromDb(false);
-        WriteTable<SpecialSceneAttribute>(specialScene, "ff_special_scene", sr, isCh);
+        WriteTable<SpecialSceneAttribute>(specialScene, "ff_special_scene", sw, isCh);
 
         List<LocalizationAttribute> localization = DbObjectBase<LocalizationAttribute>.GetAllDataFromDb(false);
-        WriteTable<LocalizationAttribute>(localization, "ff_localization", sr, isCh);
+        WriteTable<LocalizationAttribute>(localization, "ff_localization", sw, isCh);
 
         // Commit happens before the writer is closed; the database is updated even though the file
         // is only flushed below.
@@ -296,7 +296,7 @@ public class CSVFileHelper
 
         trans.Dispose();
         
-        sr.Close();
+        sw.Close();
 
         fs.Close();
 	}
