@@ -24,7 +24,7 @@ public class TextureControl : MonoBehaviour {
 		getScreenSize();
         // Example: a 1920x1080 screen has ratio 1.78. With m_AspectRatio_value 1.5 that is wider
         // than the image, so the image is fitted by height.
-        if ((float)m_width / (float)m_height >= m_AspectRatio_value)
+        if ((float)m_width / m_height >= m_AspectRatio_value)
         {
             m_AspectRatio = "BasedOnHeight";
         }
